@@ -21,7 +21,7 @@ namespace RalleVik
                     continue;
 
                 var implementationType = serviceType;
-                var interfaceType = serviceType.GetInterfaces().ToList().FirstOrDefault() ?? serviceType;
+                var interfaceType = serviceType.GetInterfaces().FirstOrDefault() ?? serviceType;
 
                 if (attr.ReplaceExisting)
                 {

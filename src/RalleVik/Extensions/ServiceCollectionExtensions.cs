@@ -24,7 +24,7 @@ public static class ServiceCollectionExtensions
         {
             var attr = type.GetCustomAttribute<ServiceAttribute>();
             if (attr == null) continue;
-            var serviceType = type.GetInterfaces().ToList().FirstOrDefault() ?? type;
+            var serviceType = type.GetInterfaces().FirstOrDefault() ?? type;
             if (attr.ReplaceExisting)
             {
                 services.RemoveAll(serviceType);
